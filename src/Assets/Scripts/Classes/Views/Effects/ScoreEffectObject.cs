@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScoreEffectObject : MonoBehaviour
+{
+	// 内部で利用しているステート
+	public enum STATE
+	{
+		NONE,
+		EFFECT_INIT,
+		EFFECT_LOOP
+		
+	}
+
+	[SerializeField]
+	private Text m_ScoreText = null;
+	private Transform m_ThisTransform;
+	private Vector3 m_StartPosition;
+	private Vector3 m_EndPosition;
+	private STATE m_State = STATE.NONE;
+	private float m_EffectRatio;
+
+
+	/// <summary>
+	/// 初期化
+	/// </summary>
+	public void Init()
+	{
+		m_ThisTransform = this.transform;
+
+		m_ScoreText.text = "0";
+
+		m_EffectRatio = 0.0f;
+		m_StartPosition = Vector3.zero;
+		m_EndPosition = Vector3.zero;
+		
+		gameObject.SetActive(false);
+		ChangeState(STATE.NONE);
+	}
+
+	void Update ()
+	{
+		switch (m_State)
+		{
+			case STATE.EFFECT_INIT:
+				m_EffectRatio = 0.0f;
+				ChangeState(STATE.EFFECT_LOOP);
+				break;
+				
+			case STATE.EFFECT_LOOP:
+
+				m_EffectRatio += Time.deltaTime;
+				if (m_EffectRatio >= 1.0f)
+				{
+					m_EffectRatio = 1.0f;
+					ChangeState(STATE.NONE);
+					gameObject.SetActive(false);
+				}
+				m_ThisTransform.localPosition = Util.Lerp.Linear(m_EffectRatio, m_StartPosition, m_EndPosition);
+				break;
+			
+		}
+	}
+
+	public void StartAnimation(int score,Vector3 position)
+	{
+		m_StartPosition = position;
+		m_EndPosition = position + new Vector3(0,20.0f,0);
+		m_ThisTransform.localPosition = m_StartPosition;
+		
+		m_ScoreText.text = score.ToString();
+		gameObject.SetActive(true);
+		ChangeState(STATE.EFFECT_INIT);
+	}
+
+	public void StartAnimationForDestination(int score, Vector3 position)
+	{
+		m_StartPosition = position + new Vector3(30.0f, 0, 0);
+		m_EndPosition = position + new Vector3(30.0f, 60.0f, 0);
+		m_ThisTransform.localPosition = m_StartPosition;
+		m_ScoreText.text = score.ToString();
+		gameObject.SetActive(true);
+		ChangeState(STATE.EFFECT_INIT);
+	}
+
+	public bool IsFinished()
+	{
+		return m_State == STATE.NONE;
+	}
+
+	private void ChangeState(STATE state)
+	{
+		m_State = state;
+	}
+}
