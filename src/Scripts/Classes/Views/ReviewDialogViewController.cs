@@ -2,7 +2,6 @@ using UnityEngine;
 using Util;
 using Define;
 using UnityEngine.UI;
-using CommonUtil;
 
 public class ReviewDialogViewController : MonoBehaviour
 {

@@ -412,7 +412,7 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
             Singleton<TapjoyManager>.Instance.Tracking("ad_video", "ad_video", "top_free_jewel", "failure", 0);
         }
 
-        Singleton<DialogManager>.Instance.MessageDialogViewController.ShowNetworkError();
+        Singleton<DialogManager>.Instance.MessageDialogViewController.ShowNetworkError(null);
     }
 
 

@@ -1,0 +1,7 @@
+namespace MasterData
+{
+	public class DataBase
+	{
+		public readonly int id;
+	}
+}

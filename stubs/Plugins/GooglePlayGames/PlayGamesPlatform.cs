@@ -1,0 +1,119 @@
+// Stand-in for Google Play Games Services for Unity (GooglePlayGames, GooglePlayGames.BasicApi): sign-in, leaderboard scores and the configured achievements.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.BasicApi
+{
+	public enum LeaderboardStart { PlayerCentered }
+	public enum LeaderboardCollection { Public }
+	public enum LeaderboardTimeSpan { AllTime }
+
+	public class LeaderboardScoreData
+	{
+		public IScore PlayerScore { get; internal set; }
+	}
+}
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : ISocialPlatform
+	{
+		// テストが立てるとサインインを断る
+		public static bool RefusesSignIn = false;
+
+		// サービス: データフォルダごとに一つ(テストはそれぞれ自分のフォルダ)
+		public static PlayGamesPlatform Instance { get; private set; }
+
+		public static void Activate()
+		{
+			if( Instance == null || Instance.m_Folder != Application.persistentDataPath ) Instance = new PlayGamesPlatform();
+			Social.Active = Instance;
+		}
+
+		class LocalUser : ILocalUser
+		{
+			public bool authenticated { get; private set; }
+			public void Authenticate( Action<bool> callback )
+			{
+				authenticated = !RefusesSignIn;
+				Debug.Log( authenticated ? "Play Games: signed in" : "Play Games: sign-in refused" );
+				callback( authenticated );
+			}
+		}
+
+		class Achievement : IAchievement
+		{
+			public string id { get; set; }
+			public double percentCompleted { get; set; }
+			public bool completed { get { return percentCompleted >= 100; } }
+		}
+
+		class Score : IScore
+		{
+			public int rank { get; set; }
+		}
+
+		readonly string m_Folder = Application.persistentDataPath;
+		readonly LocalUser m_User = new LocalUser();
+		readonly Dictionary<string, long> m_BestScores = new Dictionary<string, long>();		// leaderboard -> 自分の最高スコア
+		readonly Dictionary<string, double> m_Progress = PlayGamesAchievements.Keys.ToDictionary( k => k, k => 0.0 );
+
+		public ILocalUser localUser { get { return m_User; } }
+
+		public void ReportScore( long score, string board, Action<bool> callback )
+		{
+			if( m_User.authenticated )
+			{
+				long best;
+				m_BestScores[ board ] = m_BestScores.TryGetValue( board, out best ) ? Math.Max( best, score ) : score;
+				Debug.Log( "Play Games: score " + score + " on " + board );
+			}
+			callback( m_User.authenticated );
+		}
+
+		// 順位: このサービスで記録を持つのは自分だけなので、記録があれば 1、なければ 0(順位なし)
+		public void LoadScores( string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
+			LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback )
+		{
+			callback( new LeaderboardScoreData { PlayerScore = new Score { rank = m_BestScores.ContainsKey( leaderboardId ) ? 1 : 0 } } );
+		}
+
+		public void ReportProgress( string achievementID, double progress, Action<bool> callback )
+		{
+			bool isSuccess = m_User.authenticated && m_Progress.ContainsKey( achievementID );
+			if( isSuccess && progress > m_Progress[ achievementID ] )
+			{
+				m_Progress[ achievementID ] = Math.Min( progress, 100 );
+				Debug.Log( "Play Games: achievement " + achievementID + ( progress >= 100 ? " unlocked" : " " + progress + "%" ) );
+			}
+			callback( isSuccess );
+		}
+
+		public void LoadAchievements( Action<IAchievement[]> callback )
+		{
+			callback( m_User.authenticated
+				? m_Progress.Select( p => (IAchievement)new Achievement { id = p.Key, percentCompleted = p.Value } ).ToArray()
+				: new IAchievement[ 0 ] );
+		}
+
+		public IAchievement CreateAchievement()
+		{
+			return new Achievement();
+		}
+
+		public void ShowAchievementsUI()
+		{
+			Debug.Log( string.Format( "Play Games: achievements, {0} of {1} unlocked: {2}", m_Progress.Count( p => p.Value >= 100 ), m_Progress.Count,
+				string.Join( " ", m_Progress.Where( p => p.Value >= 100 ).Select( p => p.Key ) ) ) );
+		}
+
+		public void ShowLeaderboardUI()
+		{
+			Debug.Log( "Play Games: leaderboards " + string.Join( " ", m_BestScores.Select( p => p.Key + ": 1. " + p.Value ) ) );
+		}
+	}
+}
