@@ -20,7 +20,7 @@ static class Program
 	static int Main()
 	{
 		s_Game = Assembly.Load( "Assembly-CSharp" );
-		s_Types = new[] { s_Game, typeof( GameObject ).Assembly }.SelectMany( LoadableTypes ).ToArray();
+		s_Types = new[] { s_Game, typeof( GameObject ).Assembly }.SelectMany( a => a.GetTypes() ).ToArray();
 		string line;
 		while ( ( line = Console.ReadLine() ) != null )
 		{
@@ -33,16 +33,10 @@ static class Program
 			catch ( Exception e )
 			{
 				while ( e is TargetInvocationException && e.InnerException != null ) e = e.InnerException;
-				Console.WriteLine( "error: " + e.GetType().Name + ": " + e.Message );
+				Console.WriteLine( "error: " + ( e.GetType() == typeof( Exception ) ? "" : e.GetType().Name + ": " ) + e.Message );
 			}
 		}
 		return 0;
-	}
-
-	static IEnumerable<Type> LoadableTypes( Assembly a )
-	{
-		try { return a.GetTypes(); }
-		catch ( ReflectionTypeLoadException e ) { return e.Types.Where( t => t != null ); }
 	}
 
 	// 一行を語に分ける ("a b" は一語、# から先はコメント)
@@ -119,8 +113,7 @@ static class Program
 		type = target.Contains( '/' ) ? null : FindType( target );
 		if ( type == null )
 		{
-			GameObject go = FindObject( target, create ) ?? throw new Exception( "no object " + target );
-			return go;
+			return FindObject( target, create ) ?? throw new Exception( "no object " + target );
 		}
 		if ( typeof( UObject ).IsAssignableFrom( type ) )
 		{
@@ -236,7 +229,8 @@ static class Program
 		Type t = v.GetType();
 		if ( depth > 1 || t.Assembly != s_Game || t.GetMethod( "ToString", Type.EmptyTypes ).DeclaringType != typeof( object ) ) return v.ToString();
 		// ゲームの素のデータは公開フィールドを並べる
-		return t.Name + " { " + string.Join( ", ", t.GetFields( BindingFlags.Public | BindingFlags.Instance ).Select( fi => fi.Name + "=" + Format( fi.GetValue( v ), depth + 1 ) ) ) + " }";
+		string fields = string.Join( ", ", t.GetFields( BindingFlags.Public | BindingFlags.Instance ).Select( fi => fi.Name + "=" + Format( fi.GetValue( v ), depth + 1 ) ) );
+		return t.Name + ( fields == "" ? " {}" : " { " + fields + " }" );
 	}
 
 	// 画面: 有効なオブジェクトを字下げして、文字・絵・ボタンを添える
