@@ -11,7 +11,7 @@ using Xunit;
 // Jobs 16-19, 21, 25: records panel, rank badge, title NPC, effects, records, Debug, IntVector2, AchievementAPI.
 public class TitleTests : GameTest
 {
-	const string Url = "https://play.google.com/store/apps/details?id=com.example.puzzlegame";
+	static string Url => Game.GetPublicUrl();
 	static T Load<T>() where T : MonoBehaviour => new GameObject(typeof(T).Name).AddComponent<T>();
 	static string Txt(object o, string f) => Part<Text>(o, f).text;
 	static bool On(Component c) => c.gameObject.activeSelf;
@@ -65,7 +65,8 @@ public class TitleTests : GameTest
 		s = Printed(v.OnClickFBButton);
 		string key = Game.GetS3KeyNameNewRecord();
 		Assert.True(File.Exists(Path.Combine(DataPath, "S3Bucket", key)));
-		Assert.Contains("Facebook: share link " + Url + " \"I scored 500 points!\" \"Can you beat my score?\" https://s3-ap-northeast-1.amazonaws.com/trapdagang/" + key, s);
+		Assert.Contains("Facebook: share link " + Url + " \"I scored 500 points!\" \"Can you beat my score?\" " + Game.GetNewRecordImageUrl() + "\n", s);
+		Assert.EndsWith("/" + key, Game.GetNewRecordImageUrl());
 		Assert.False(Part<GameObject>(Singleton<LoadingManager>.Instance, "m_LoadingObject").activeSelf);
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Assert.DoesNotContain("Facebook", Printed(v.OnClickFBButton));

@@ -1,8 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 // NPCキャラクターのアニメーション
-public class NpcCharacterAnimation : MonoBehaviour
+public class NpcCharacterAnimation : SpriteAnimation
 {
 	// 状態 (値はアニメーション番号)
 	public enum STATE
@@ -14,16 +13,11 @@ public class NpcCharacterAnimation : MonoBehaviour
 	}
 
 	[SerializeField]
-	private Image m_Image = null;
-	[SerializeField]
 	private Sprite[] m_WaitSprites = null;
 	[SerializeField]
 	private Sprite[] m_WalkSprites = null;
 	[SerializeField]
 	private Sprite[] m_TipSprites = null;
-
-	private Sprite[] m_Sprites;
-	private float m_AnimationFrame;
 
 	// 初期化 (絵はインスペクタで設定したものを使う)
 	public void Init( int id, bool isTip )
@@ -39,39 +33,20 @@ public class NpcCharacterAnimation : MonoBehaviour
 
 	public void ChangeState( STATE state )
 	{
-		m_AnimationFrame = 0f;
 		switch ( state )
 		{
 			case STATE.WAIT:
-				m_Sprites = m_WaitSprites;
+				Play( m_WaitSprites, true );
 				break;
 			case STATE.WALK:
-				m_Sprites = m_WalkSprites;
+				Play( m_WalkSprites, true );
 				break;
 			case STATE.TIP:
-				m_Sprites = m_TipSprites;
+				Play( m_TipSprites, true );
 				break;
 			default:
-				m_Sprites = null;
-				return;
+				Play( null, false );
+				break;
 		}
-		m_Image.sprite = m_Sprites[0];
-		m_Image.SetNativeSize();
-	}
-
-	void Update()
-	{
-		if ( m_Sprites == null )
-		{
-			return;
-		}
-
-		m_AnimationFrame += Singleton<GameSystem>.Instance.GetAnimationFrameRate();
-		if ( m_AnimationFrame >= m_Sprites.Length )
-		{
-			m_AnimationFrame %= m_Sprites.Length;
-		}
-		m_Image.sprite = m_Sprites[(int)m_AnimationFrame];
-		m_Image.SetNativeSize();
 	}
 }

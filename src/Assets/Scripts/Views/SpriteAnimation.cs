@@ -9,6 +9,7 @@ public class SpriteAnimation : MonoBehaviour
 	[SerializeField]
 	private Sprite[] m_Sprites = null;
 
+	private Sprite[] m_PlaySprites;
 	private bool m_IsLoop;
 	private bool m_IsPlay;
 	private float m_AnimationFrame;
@@ -16,11 +17,21 @@ public class SpriteAnimation : MonoBehaviour
 	// アニメーション開始
 	public void StartAnimation( bool loop )
 	{
+		Play( m_Sprites, loop );
+	}
+
+	// 絵を指定して開始 (null なら止める)
+	protected void Play( Sprite[] sprites, bool loop )
+	{
+		m_PlaySprites = sprites;
 		m_IsLoop = loop;
-		m_IsPlay = true;
+		m_IsPlay = sprites != null;
 		m_AnimationFrame = 0f;
-		m_Image.sprite = m_Sprites[0];
-		m_Image.SetNativeSize();
+		if ( m_IsPlay )
+		{
+			m_Image.sprite = sprites[0];
+			m_Image.SetNativeSize();
+		}
 	}
 
 	// 終わったか？
@@ -38,7 +49,7 @@ public class SpriteAnimation : MonoBehaviour
 
 		m_AnimationFrame += Singleton<GameSystem>.Instance.GetAnimationFrameRate();
 
-		if ( m_AnimationFrame >= m_Sprites.Length )
+		if ( m_AnimationFrame >= m_PlaySprites.Length )
 		{
 			// ループしない場合は最後の絵で止める
 			if ( !m_IsLoop )
@@ -46,9 +57,9 @@ public class SpriteAnimation : MonoBehaviour
 				m_IsPlay = false;
 				return;
 			}
-			m_AnimationFrame %= m_Sprites.Length;
+			m_AnimationFrame %= m_PlaySprites.Length;
 		}
-		m_Image.sprite = m_Sprites[(int)m_AnimationFrame];
+		m_Image.sprite = m_PlaySprites[(int)m_AnimationFrame];
 		m_Image.SetNativeSize();
 	}
 }

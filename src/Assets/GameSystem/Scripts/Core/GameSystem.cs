@@ -17,7 +17,7 @@ public class GameSystem : Singleton<GameSystem>
 
 	// 新記録のスクリーンショット
 	private const string SCREENSHOT_FILE_NAME_NEW_RECORD = "ScreenShotNewRecord.png";
-	private const string S3_PUBLIC_URL = "https://s3-ap-northeast-1.amazonaws.com/trapdagang/";
+	private const string S3_PUBLIC_URL = "https://www.studio.example/new_record/";
 
 	// 1秒あたりのアニメーションのコマ数
 	private const float ANIMATION_FRAME_PER_SECOND = 10f;
