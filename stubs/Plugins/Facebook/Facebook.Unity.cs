@@ -197,15 +197,12 @@ namespace Facebook.Unity
 
 		public static class Canvas
 		{
-			// 支払われるか: テストだけが変える
-			public static bool Pays = false;
-
+			// 課金サービスは無いので、いつも未払いで答える
 			public static void Pay( string product, string action, int quantity, int? quantityMin, int? quantityMax, string requestId,
 				string pricepointId, string testCurrency, FacebookDelegate<IPayResult> callback )
 			{
 				Debug.Log( "Facebook: pay " + action + " " + product + " x" + quantity );
-				callback( Pays ? FacebookResult.Ok( new { payment_id = ++FacebookService.Now.Posts, request_id = requestId, quantity = quantity, status = "completed" } )
-					: FacebookResult.Fail( "unpaid" ) );
+				callback( FacebookResult.Fail( "unpaid" ) );
 			}
 		}
 	}
