@@ -151,16 +151,21 @@ public class BonusTests : GameTest
 		Assert.Equal((5, 1, 1, 2, false), (Game.GetJewel(), yes, r.ContinueTotalCount, r.ContinueShowAdCount, Shown(d, "m_DialogComponent")));
 	}
 
+	// The three dialogs with an ad button, each waiting on its ad (a box picked)
+	static (LoginBonusBoxDialogViewController, FreeJewelBonusBoxDialogViewController, ContinueDialogViewController) OpenAdDialogs(Action continueYes)
+	{
+		Dialogs.LoginBonusBoxDialog.Show(null);
+		Dialogs.FreeJewelBoxDialog.Show(null, null);
+		Tap(Dialogs.FreeJewelBoxDialog, "OnClickBox1");
+		Dialogs.ContinueDialog.Show(continueYes, null);
+		return (Dialogs.LoginBonusBoxDialog, Dialogs.FreeJewelBoxDialog, Dialogs.ContinueDialog);
+	}
+
 	[Fact]
 	public void AdPaths_RewardOnlyWhenTheAdCloses()
 	{
-		var login = Dialogs.LoginBonusBoxDialog;
-		login.Show(null);
-		var box = Dialogs.FreeJewelBoxDialog;
-		box.Show(null, null);
-		Tap(box, "OnClickBox1");
-		var cont = Dialogs.ContinueDialog; int yes = 0;
-		cont.Show(() => yes++, null);
+		int yes = 0;
+		var (login, box, cont) = OpenAdDialogs(() => yes++);
 		var all = new object[] { login, box, cont };
 		foreach (var d in all) { Ad(d, 1); Ad(d, 2); Ad(d, 3); }
 		Assert.Equal((0, 0, false), (Game.GetJewel(), yes, Txt(box, "m_OkButtonText") == "OK"));
@@ -171,13 +176,8 @@ public class BonusTests : GameTest
 	[Fact]
 	public void AdPaths_OfflineOrAdFailure_ShowNetworkErrorAndNoReward()
 	{
-		var login = Dialogs.LoginBonusBoxDialog;
-		login.Show(null);
-		var box = Dialogs.FreeJewelBoxDialog;
-		box.Show(null, null);
-		Tap(box, "OnClickBox1");
-		var cont = Dialogs.ContinueDialog; int yes = 0;
-		cont.Show(() => yes++, null);
+		int yes = 0;
+		var (login, box, cont) = OpenAdDialogs(() => yes++);
 		var m = Dialogs.MessageDialogViewController;
 		void NetError(Action act)
 		{

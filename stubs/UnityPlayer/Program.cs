@@ -124,8 +124,7 @@ static class Program
 		{
 			if ( b.IsGenericType && b.GetGenericTypeDefinition().Name == "Singleton`1" )
 			{
-				PropertyInfo p = b.GetProperty( "Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static );
-				return p != null ? p.GetValue( null ) : b.GetField( "Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static ).GetValue( null );
+				return b.GetProperty( "Instance" ).GetValue( null );
 			}
 		}
 		return null;
