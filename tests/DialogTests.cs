@@ -52,7 +52,7 @@ public class DialogTests : GameTest
 		Assert.True(Shown(pause));
 		Time.timeScale = 0f;
 		Tap(pause, "OnClickResume");
-		Assert.False(Shown(pause));
+		Assert.False(pause.IsShow());
 		Assert.Equal(1f, Time.timeScale);
 	}
 

@@ -108,17 +108,21 @@ public class ShopTests : GameTest
 		var hearts = Part<Image[]>(Views.LifeViewController, "m_HeartImages");
 		Assert.Equal(3, hearts.Count(h => h.gameObject.activeSelf));
 		Items[2].Init(2, 401, 50, 1, null);
-		Items[3].Init(3, 102, 20, 3, null);
 		m_Shop.AllSetFree();
 		m_Shop.OnClickGameStart();
 		Assert.True(m_Started);
-		Assert.False(On(m_Shop, "m_DialogComponent"));
+		Assert.False(m_Shop.IsShow());
 		m_Shop.SetBuyItem();
 		Assert.Equal(4, hearts.Count(h => h.gameObject.activeSelf));
 		Assert.True(On(Views.MapGimicViewController, "m_AddGuardImage"));
 		Assert.Equal("gimic_203", Icon(Views.MapGimicViewController, "m_AddGuardImage"));
 		Assert.True(On(Views.GimicSelectViewController, "m_BonusObject"));
 		var slot = Views.GimicSelectViewController.GetGimicSelectObject(0);
+		Assert.True(slot.IsEmpty());
+		m_Shop.Init(null, null);
+		Items[2].Init(2, 102, 20, 3, null);
+		Items[2].SetFree();
+		m_Shop.SetBuyItem();
 		Assert.Equal(("gimic_102", "3"), (Icon(slot, "m_IconImage"), Txt(slot, "m_CountText")));
 		Assert.Equal(100, Game.GetJewel());
 	}

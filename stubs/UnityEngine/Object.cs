@@ -173,37 +173,49 @@ namespace UnityEngine
 	// What AddComponent fills in: every serialized field (public, or [SerializeField]; inherited ones too) of a
 	// UnityEngine.Object type that is still null, named after the field. GameObject: a child object with an Image;
 	// a component: a child object with that component, wired likewise; Sprite, Font, AudioClip, ...: an asset;
-	// arrays and List<> of these: 4 of them named "field[i]".
+	// arrays and List<> of these: 4 of them named "field[i]", 3 where the game's code shows 3.
+	// A lone DialogComponent field: the DialogComponent on the owner's own object, which starts inactive (a closed
+	// dialog), as the dialogs' IsShow() and DialogComponent.Hide show; ExitShopCoolTimeEffectObject starts inactive too.
 	// Recursion is cut so: a field whose type matches a component already being wired up the chain gets that
 	// ancestor (a back-reference, as a prefab would hold) instead of a new child.
 	static class Prefab
 	{
 		static readonly List<Component> s_Chain = new List<Component>();
+		static readonly string[] s_Threes = { "ItemBuyDialogViewController.m_ItemBuyObjects", "FreeJewelBonusBoxDialogViewController.m_BoxButtons",
+			"FreeJewelBonusBoxDialogViewController.m_BoxImages", "FreeJewelBonusBoxDialogViewController.m_BoxTexts" };
 
 		internal static void Wire( Component c )
 		{
 			s_Chain.Add( c );
 			// the stand-in's own types keep their state in properties: only the game's fields are wired
+			var fields = new List<FieldInfo>();
 			for ( Type t = c.GetType(); t.Assembly != typeof( Object ).Assembly; t = t.BaseType )
+				fields.AddRange( t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) );
+			bool oneDialog = fields.Count( f => f.FieldType.Name == "DialogComponent" ) == 1;
+			foreach ( FieldInfo f in fields )
 			{
-				foreach ( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+				if ( f.IsInitOnly || f.IsDefined( typeof( NonSerializedAttribute ) ) || !( f.IsPublic || f.IsDefined( typeof( SerializeField ) ) ) || f.GetValue( c ) != null ) continue;
+				Type ft = f.FieldType;
+				Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof( List<> ) ? ft.GetGenericArguments()[0] : null;
+				if ( oneDialog && ft.Name == "DialogComponent" )
 				{
-					if ( f.IsInitOnly || f.IsDefined( typeof( NonSerializedAttribute ) ) || !( f.IsPublic || f.IsDefined( typeof( SerializeField ) ) ) || f.GetValue( c ) != null ) continue;
-					Type ft = f.FieldType;
-					Type element = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof( List<> ) ? ft.GetGenericArguments()[0] : null;
-					if ( element != null && typeof( Object ).IsAssignableFrom( element ) )
-					{
-						IList list = ft.IsArray ? Array.CreateInstance( element, 4 ) : (IList)Activator.CreateInstance( ft );
-						for ( int i = 0; i < 4; i++ )
-						{
-							object o = Make( element, f.Name + "[" + i + "]", c );
-							if ( ft.IsArray ) list[i] = o; else list.Add( o );
-						}
-						f.SetValue( c, list );
-					}
-					else if ( typeof( Object ).IsAssignableFrom( ft ) ) f.SetValue( c, Make( ft, f.Name, c ) );
+					f.SetValue( c, c.gameObject.AddComponent( ft ) );
+					c.gameObject.SetActive( false );
 				}
+				else if ( element != null && typeof( Object ).IsAssignableFrom( element ) )
+				{
+					int count = s_Threes.Contains( f.DeclaringType.Name + "." + f.Name ) ? 3 : 4;
+					IList list = ft.IsArray ? Array.CreateInstance( element, count ) : (IList)Activator.CreateInstance( ft );
+					for ( int i = 0; i < count; i++ )
+					{
+						object o = Make( element, f.Name + "[" + i + "]", c );
+						if ( ft.IsArray ) list[i] = o; else list.Add( o );
+					}
+					f.SetValue( c, list );
+				}
+				else if ( typeof( Object ).IsAssignableFrom( ft ) ) f.SetValue( c, Make( ft, f.Name, c ) );
 			}
+			if ( c.GetType().Name == "ExitShopCoolTimeEffectObject" ) c.gameObject.SetActive( false );
 			s_Chain.RemoveAt( s_Chain.Count - 1 );
 		}
 

@@ -107,7 +107,7 @@ static class Program
 		return s_Types.FirstOrDefault( t => t.FullName == name ) ?? s_Types.FirstOrDefault( t => t.Name == name );
 	}
 
-	// 型名ならその部品を持つ最初のオブジェクト (なければ Singleton<T>.Instance)、でなければ名前の道筋
+	// 型名ならその名前の根のオブジェクト、なければその部品を持つ最初のオブジェクト (なければ Singleton<T>.Instance)、でなければ名前の道筋
 	static object FindTarget( string target, bool create, out Type type )
 	{
 		type = target.Contains( '/' ) ? null : FindType( target );
@@ -117,7 +117,8 @@ static class Program
 		}
 		if ( typeof( UObject ).IsAssignableFrom( type ) )
 		{
-			UObject found = UObject.FindObjectOfType( type );
+			GameObject root = World.Roots.FirstOrDefault( r => r != null && r.name == target );
+			UObject found = ( root != null ? root.GetComponent( type ) : null ) ?? UObject.FindObjectOfType( type );
 			if ( found != null ) return found;
 		}
 		for ( Type b = type; create && b != null; b = b.BaseType )
@@ -150,17 +151,23 @@ static class Program
 	static void Call( string target, string name, List<(string text, bool quoted)> args )
 	{
 		object obj = FindTarget( target, true, out Type type );
+		List<(object, Type)> owners = obj is GameObject go && type == null
+			? go.GetComponents<Component>().Cast<object>().Append( go ).Select( c => ( c, c.GetType() ) ).ToList()
+			: new List<(object, Type)> { ( obj, obj != null ? obj.GetType() : type ) };
 		MethodInfo method = null;
-		if ( obj is GameObject go && type == null )
+		foreach ( (object o, Type t) in owners )
 		{
-			foreach ( object c in go.GetComponents<Component>().Cast<object>().Append( go ) )
-			{
-				if ( ( method = FindMethod( c.GetType(), name, args.Count ) ) != null ) { obj = c; break; }
-			}
+			if ( ( method = FindMethod( t, name, args.Count ) ) != null ) { obj = o; break; }
 		}
-		else
+		// その名前のメソッドがなければフィールドを読む
+		for ( int i = 0; method == null && args.Count == 0 && i < owners.Count; i++ )
 		{
-			method = FindMethod( obj != null ? obj.GetType() : type, name, args.Count );
+			(object o, Type t) = owners[i];
+			FieldInfo field = null;
+			for ( Type b = t; field == null && b != null; b = b.BaseType ) field = b.GetField( name, All );
+			if ( field == null ) continue;
+			Console.WriteLine( "=> " + Format( field.GetValue( field.IsStatic ? null : o ), 0 ) );
+			return;
 		}
 		if ( method == null ) throw new Exception( "no method " + name + " with " + args.Count + " args on " + target );
 		if ( !method.IsStatic && ( obj == null || obj is UObject u && u == null ) ) throw new Exception( "no object holding " + target );
@@ -197,6 +204,18 @@ static class Program
 		type = Nullable.GetUnderlyingType( type ) ?? type;
 		if ( type == typeof( string ) || type == typeof( object ) ) return text;
 		if ( type.IsEnum ) return Enum.Parse( type, text, true );
+		// 部品はオブジェクトの道筋で、構造体は "a,b" や "a,b,c" をコンストラクタに渡して
+		if ( type == typeof( GameObject ) || typeof( Component ).IsAssignableFrom( type ) )
+		{
+			GameObject go = FindObject( text, false ) ?? throw new Exception( "no object " + text );
+			return type == typeof( GameObject ) ? go : go.GetComponent( type );
+		}
+		if ( type.IsValueType && !type.IsPrimitive && text.Contains( ',' ) )
+		{
+			string[] parts = text.Split( ',' );
+			ConstructorInfo ctor = type.GetConstructors().First( c => c.GetParameters().Length == parts.Length );
+			return ctor.Invoke( ctor.GetParameters().Select( ( p, i ) => Convert( parts[i].Trim(), false, p.ParameterType ) ).ToArray() );
+		}
 		if ( type == typeof( bool ) ) return bool.Parse( text );
 		return System.Convert.ChangeType( text, type, CultureInfo.InvariantCulture );
 	}
@@ -226,9 +245,11 @@ static class Program
 		if ( v is Array || v is ICollection ) return "[" + string.Join( ", ", ( (IEnumerable)v ).Cast<object>().Select( e => Format( e, depth + 1 ) ) ) + "]";
 		if ( v is IFormattable f ) return f.ToString( null, CultureInfo.InvariantCulture );
 		Type t = v.GetType();
-		if ( depth > 1 || t.Assembly != s_Game || t.GetMethod( "ToString", Type.EmptyTypes ).DeclaringType != typeof( object ) ) return v.ToString();
-		// ゲームの素のデータは公開フィールドを並べる
-		string fields = string.Join( ", ", t.GetFields( BindingFlags.Public | BindingFlags.Instance ).Select( fi => fi.Name + "=" + Format( fi.GetValue( v ), depth + 1 ) ) );
+		bool data = t.IsValueType || t.Assembly == s_Game && t.GetMethod( "ToString", Type.EmptyTypes ).DeclaringType == typeof( object );
+		if ( depth > 1 || !data ) return v.ToString();
+		// ゲームの素のデータと構造体は公開フィールドとプロパティを並べる
+		string fields = string.Join( ", ", t.GetFields( BindingFlags.Public | BindingFlags.Instance ).Select( fi => fi.Name + "=" + Format( fi.GetValue( v ), depth + 1 ) )
+			.Concat( t.GetProperties( BindingFlags.Public | BindingFlags.Instance ).Where( p => p.GetIndexParameters().Length == 0 ).Select( p => p.Name + "=" + Format( p.GetValue( v ), depth + 1 ) ) ) );
 		return t.Name + ( fields == "" ? " {}" : " { " + fields + " }" );
 	}
 
@@ -240,6 +261,7 @@ static class Program
 		if ( text != null ) line += " \"" + ( text.text ?? "" ).Replace( "\n", "\\n" ) + "\"";
 		Image image = go.GetComponent( typeof( Image ) ) as Image;
 		if ( image != null && image.sprite != null ) line += " sprite=" + image.sprite.name;
+		if ( image != null && image.color.a < 1f ) line += " alpha=" + image.color.a.ToString( "0.##", CultureInfo.InvariantCulture );
 		Button button = go.GetComponent( typeof( Button ) ) as Button;
 		if ( button != null ) line += button.interactable ? " [button interactable]" : " [button disabled]";
 		Console.WriteLine( line );
