@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
-using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -26,21 +25,16 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void RefusedSignInIsRememberedUntilAScreenAsks()
 	{
-		try
-		{
-			PlayGamesPlatform.RefusesSignIn = true;
-			Gpgs.Init();
-			Assert.True(Game.GetUserData().IsCancelGpgs);
-			PlayGamesPlatform.RefusesSignIn = false;
-			World.Reset();	// next start: the refusal is read back and not asked again
-			Gpgs.Init();
-			Assert.False(Social.localUser.authenticated);
-			Assert.DoesNotContain("leaderboards", Out(Gpgs.ShowLeaderBoard));	// signs in first
-			Assert.True(Social.localUser.authenticated);
-			Assert.False(Game.GetUserData().IsCancelGpgs);
-			Assert.Contains("leaderboards", Out(Gpgs.ShowLeaderBoard));
-		}
-		finally { PlayGamesPlatform.RefusesSignIn = false; }
+		Application.internetReachability = NetworkReachability.NotReachable;	// offline: sign-in refused
+		Gpgs.Init();
+		Assert.True(Game.GetUserData().IsCancelGpgs);
+		World.Reset();	// next start, online: the refusal is read back and not asked again
+		Gpgs.Init();
+		Assert.False(Social.localUser.authenticated);
+		Assert.DoesNotContain("leaderboards", Out(Gpgs.ShowLeaderBoard));	// signs in first
+		Assert.True(Social.localUser.authenticated);
+		Assert.False(Game.GetUserData().IsCancelGpgs);
+		Assert.Contains("leaderboards", Out(Gpgs.ShowLeaderBoard));
 	}
 
 	[Fact]
@@ -52,7 +46,10 @@ public class ServiceTests : GameTest
 		Gpgs.Init();
 		Gpgs.SendScore(500);
 		Gpgs.LoadScores();
-		Assert.Equal(new[] { 0, 1 }, ranks);
+		World.Reset();	// next start: the service still has the score
+		Gpgs.SetCallbackLoadScore(ranks.Add);
+		Gpgs.Init();
+		Assert.Equal(new[] { 0, 1, 1 }, ranks);
 		Assert.Contains(": 1. 500", Out(Gpgs.ShowLeaderBoard));
 	}
 
@@ -66,6 +63,8 @@ public class ServiceTests : GameTest
 		Game.IsTutorial = false;
 		Gpgs.SendLoginBonusAchievement(7);
 		Gpgs.SendLoginBonusAchievement(12);
+		World.Reset();	// next start: the unlocked ones are not rewarded again
+		Gpgs.Init();
 		Gpgs.SendLoginBonusAchievement(12);
 		var bonus = Game.GetUserData().BonusDatas;
 		Assert.Equal(new[] { 2, 3 }, bonus.Select(b => b.AchievementId));
@@ -75,26 +74,45 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void FacebookLoginNamesThePlayerAndRanksTheSentScores()
+	public void FacebookLoginNamesThePlayerAndRanksThePlayersScores()
 	{
 		List<FBData.Score> scores = null;
 		Fb.Init();
 		Assert.True(Fb.IsInitialized());
 		Fb.GetScoreList(s => scores = s);	// signed out: an error, no list
 		Assert.Null(scores);
-		bool ok = false;
+		bool ok = false, failed = false;
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Fb.Login(() => ok = true, () => failed = true);
+		Assert.True(failed && !ok);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Fb.Login(() => ok = true, null);
 		Assert.True(ok);
 		Assert.Equal(Environment.UserName, Fb.GetUserName());
 		Fb.SendScore(40);
 		Fb.SendScore(70);
-		Fb.GetScoreList(s => scores = s);
-		var top = Assert.Single(scores);
-		Assert.Equal((1, 70, Fb.GetUserID(), Environment.UserName), (top.rank, top.score, top.user.id, top.user.name));
 		var image = new GameObject("icon").AddComponent<Image>();
 		Fb.GetPicture(Fb.GetUserID(), image);
 		World.RunFrames(2);
 		Assert.Equal(64, image.sprite.texture.width);
+		string me = Fb.GetUserID();
+		// a second player: a data folder of her own, this one's service folder
+		string[] names = { "UNITY_PERSISTENT_DATA_PATH", "FACEBOOK_SERVICE_PATH", "FACEBOOK_USER_NAME" };
+		var was = names.Select(Environment.GetEnvironmentVariable).ToArray();
+		string[] hers = { Path.Combine(DataPath, "ann"), Path.Combine(DataPath, "Facebook"), "ann" };
+		try
+		{
+			for (int i = 0; i < 3; i++) Environment.SetEnvironmentVariable(names[i], hers[i]);
+			World.Reset();
+			Fb.Init();
+			Fb.Login(() => { }, null);
+			Fb.SendScore(60);
+			Assert.Contains(Environment.UserName, Out(Fb.GetFriendList));
+			Fb.GetScoreList(s => scores = s);
+		}
+		finally { for (int i = 0; i < 3; i++) Environment.SetEnvironmentVariable(names[i], was[i]); }
+		Assert.Equal(new[] { (1, 70, Environment.UserName), (2, 60, "ann") }, scores.Select(s => (s.rank, s.score, s.user.name)));
+		Assert.Equal(me, scores[0].user.id);
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity): a local player signs in; the Graph service answers from what was posted.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): the device's player (FACEBOOK_USER_NAME) signs in, not offline; the Graph service answers from what the players posted, kept in a service folder (FACEBOOK_SERVICE_PATH).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,7 +42,7 @@ namespace Facebook.Unity
 		internal AccessToken( string userId ) { UserId = userId; TokenString = Guid.NewGuid().ToString( "N" ); }
 	}
 
-	// 端末とサービスの状態: データフォルダごとに一つ(テストはそれぞれ自分のフォルダ)
+	// 端末の状態: データフォルダごとに一つ(テストはそれぞれ自分のフォルダ)
 	class FacebookService
 	{
 		static FacebookService s_Now;
@@ -57,9 +57,32 @@ namespace Facebook.Unity
 		public readonly string Folder = Application.persistentDataPath;
 		public bool Initialized;
 		public AccessToken Token;
+		public int Posts;
+	}
+
+	// サービスの利用者とスコア: サービスフォルダ(FACEBOOK_SERVICE_PATH、既定はデータフォルダの Facebook)のファイル
+	class FacebookPlayers
+	{
 		public Dictionary<string, string> Users = new Dictionary<string, string>();	// id -> name
 		public Dictionary<string, int> Scores = new Dictionary<string, int>();		// id -> score
-		public int Posts;
+
+		static string FilePath
+		{
+			get
+			{
+				string folder = Environment.GetEnvironmentVariable( "FACEBOOK_SERVICE_PATH" );
+				if( string.IsNullOrEmpty( folder ) ) folder = Path.Combine( Application.persistentDataPath, "Facebook" );
+				Directory.CreateDirectory( folder );
+				return Path.Combine( folder, "players.json" );
+			}
+		}
+
+		public static FacebookPlayers Load()
+		{
+			return File.Exists( FilePath ) ? JsonConvert.DeserializeObject<FacebookPlayers>( File.ReadAllText( FilePath ) ) : new FacebookPlayers();
+		}
+
+		public void Save() { File.WriteAllText( FilePath, JsonConvert.SerializeObject( this ) ); }
 	}
 
 	public static class FB
@@ -73,13 +96,21 @@ namespace Facebook.Unity
 			onInitComplete();
 		}
 
-		// 端末の利用者がログインする
+		// 端末の利用者(FACEBOOK_USER_NAME、既定はマシンの利用者名)がログインする
 		public static void LogInWithReadPermissions( IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback )
 		{
+			if( Application.internetReachability == NetworkReachability.NotReachable )
+			{
+				callback( FacebookResult.Fail( "The Internet connection appears to be offline." ) );
+				return;
+			}
 			FacebookService s = FacebookService.Now;
-			string name = Environment.UserName;
+			string name = Environment.GetEnvironmentVariable( "FACEBOOK_USER_NAME" );
+			if( string.IsNullOrEmpty( name ) ) name = Environment.UserName;
 			string id = ( (uint)name.Aggregate( 17, ( h, c ) => h * 31 + c ) ).ToString();
-			s.Users[ id ] = name;
+			FacebookPlayers players = FacebookPlayers.Load();
+			players.Users[ id ] = name;
+			players.Save();
 			s.Token = new AccessToken( id );
 			Debug.Log( "Facebook: logged in as " + name + " (" + string.Join( ",", permissions ) + ")" );
 			callback( FacebookResult.Ok( new { access_token = s.Token.TokenString, user_id = id } ) );
@@ -92,9 +123,10 @@ namespace Facebook.Unity
 
 		static FacebookResult Graph( string query, HttpMethod method, IDictionary<string, string> formData )
 		{
-			FacebookService s = FacebookService.Now;
-			if( s.Token == null ) return FacebookResult.Fail( "An active access token must be used" );
-			string me = s.Token.UserId;
+			FacebookService fb = FacebookService.Now;
+			if( fb.Token == null ) return FacebookResult.Fail( "An active access token must be used" );
+			string me = fb.Token.UserId;
+			FacebookPlayers s = FacebookPlayers.Load();
 			string[] parts = query.Split( '?' );
 			string[] path = parts[ 0 ].Trim( '/' ).Split( '/' );
 			Dictionary<string, string> args = parts.Length < 2 ? new Dictionary<string, string>() :
@@ -105,6 +137,7 @@ namespace Facebook.Unity
 			if( method == HttpMethod.POST && path[ 0 ] == "me" && edge == "scores" )
 			{
 				s.Scores[ me ] = int.Parse( formData[ "score" ] );
+				s.Save();
 				return FacebookResult.Ok( new { success = true } );
 			}
 			if( method != HttpMethod.GET ) return FacebookResult.Fail( "Unsupported post request: " + query );

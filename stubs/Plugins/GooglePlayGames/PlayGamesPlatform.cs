@@ -1,7 +1,9 @@
-// Stand-in for Google Play Games Services for Unity (GooglePlayGames, GooglePlayGames.BasicApi): sign-in, leaderboard scores and the configured achievements.
+// Stand-in for Google Play Games Services for Unity (GooglePlayGames, GooglePlayGames.BasicApi): sign-in (refused offline), the account's best scores and achievement progress (a file in the data folder), the configured achievements.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -22,15 +24,12 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform
 	{
-		// テストが立てるとサインインを断る
-		public static bool RefusesSignIn = false;
-
-		// サービス: データフォルダごとに一つ(テストはそれぞれ自分のフォルダ)
 		public static PlayGamesPlatform Instance { get; private set; }
 
+		// 起動ごとに、アカウントの記録をデータフォルダのファイルから読む
 		public static void Activate()
 		{
-			if( Instance == null || Instance.m_Folder != Application.persistentDataPath ) Instance = new PlayGamesPlatform();
+			Instance = new PlayGamesPlatform();
 			Social.Active = Instance;
 		}
 
@@ -39,8 +38,8 @@ namespace GooglePlayGames
 			public bool authenticated { get; private set; }
 			public void Authenticate( Action<bool> callback )
 			{
-				authenticated = !RefusesSignIn;
-				Debug.Log( authenticated ? "Play Games: signed in" : "Play Games: sign-in refused" );
+				authenticated = Application.internetReachability != NetworkReachability.NotReachable;
+				Debug.Log( authenticated ? "Play Games: signed in" : "Play Games: sign-in refused (offline)" );
 				callback( authenticated );
 			}
 		}
@@ -57,10 +56,25 @@ namespace GooglePlayGames
 			public int rank { get; set; }
 		}
 
-		readonly string m_Folder = Application.persistentDataPath;
+		// サービスが持つアカウントの記録
+		class Account
+		{
+			public Dictionary<string, long> BestScores = new Dictionary<string, long>();		// leaderboard -> 自分の最高スコア
+			public Dictionary<string, double> Progress = PlayGamesAchievements.Keys.ToDictionary( k => k, k => 0.0 );
+		}
+
+		readonly string m_File = Path.Combine( Application.persistentDataPath, "PlayGames.json" );
 		readonly LocalUser m_User = new LocalUser();
-		readonly Dictionary<string, long> m_BestScores = new Dictionary<string, long>();		// leaderboard -> 自分の最高スコア
-		readonly Dictionary<string, double> m_Progress = PlayGamesAchievements.Keys.ToDictionary( k => k, k => 0.0 );
+		readonly Account m_Account;
+		Dictionary<string, long> m_BestScores { get { return m_Account.BestScores; } }
+		Dictionary<string, double> m_Progress { get { return m_Account.Progress; } }
+
+		PlayGamesPlatform()
+		{
+			m_Account = File.Exists( m_File ) ? JsonConvert.DeserializeObject<Account>( File.ReadAllText( m_File ) ) : new Account();
+		}
+
+		void Save() { File.WriteAllText( m_File, JsonConvert.SerializeObject( m_Account ) ); }
 
 		public ILocalUser localUser { get { return m_User; } }
 
@@ -70,6 +84,7 @@ namespace GooglePlayGames
 			{
 				long best;
 				m_BestScores[ board ] = m_BestScores.TryGetValue( board, out best ) ? Math.Max( best, score ) : score;
+				Save();
 				Debug.Log( "Play Games: score " + score + " on " + board );
 			}
 			callback( m_User.authenticated );
@@ -88,6 +103,7 @@ namespace GooglePlayGames
 			if( isSuccess && progress > m_Progress[ achievementID ] )
 			{
 				m_Progress[ achievementID ] = Math.Min( progress, 100 );
+				Save();
 				Debug.Log( "Play Games: achievement " + achievementID + ( progress >= 100 ? " unlocked" : " " + progress + "%" ) );
 			}
 			callback( isSuccess );
