@@ -45,7 +45,6 @@ public class LoginBonusBoxDialogViewController : MonoBehaviour
 		Singleton<GameSystem>.Instance.PushBackKeyCallback(delegate
 		{
 			this.OnClickCloseButton();
-			Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		});
 		this.m_EffectJewelObject.gameObject.SetActive(false);
 		this.m_CloseButton.gameObject.SetActive(true);
@@ -66,7 +65,6 @@ public class LoginBonusBoxDialogViewController : MonoBehaviour
 		Singleton<GameSystem>.Instance.PushBackKeyCallback(delegate
 		{
 			this.OnClickOkButton();
-			Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		});
 		this.m_IsShowAd = true;
 		this.m_EffectJewelObject.gameObject.SetActive(false);
@@ -90,6 +88,7 @@ public class LoginBonusBoxDialogViewController : MonoBehaviour
 
 	public void Hide()
 	{
+		Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		this.m_Dialog.Hide();
 	}
 

@@ -291,7 +291,7 @@ public class TopPlayerRecordViewController : MonoBehaviour
                 }
                 else
                 {
-                    Singleton<FacebookManager>.Instance.ShareLink(Singleton<GameSystem>.Instance.GetPublicUrl(),string.Empty,title,description);
+                    Singleton<FacebookManager>.Instance.ShareLinkNotImage(Singleton<GameSystem>.Instance.GetPublicUrl(),title,description);
                 }
             });
     }

@@ -107,8 +107,8 @@ namespace UnityEngine
 		{
 			foreach ( MonoBehaviour b in m_Components.OfType<MonoBehaviour>().ToList() )
 			{
-				MethodInfo m = World.Find( b.GetType(), methodName, 1 ) ?? World.Find( b.GetType(), methodName, 0 );
-				if ( m != null ) World.Call( b, m, m.GetParameters().Length == 0 ? null : new[] { value } );
+				MethodInfo m = World.Find( b.GetType(), methodName, 1 );
+				if ( m != null ) World.Call( b, m, new[] { value } );
 			}
 		}
 	}

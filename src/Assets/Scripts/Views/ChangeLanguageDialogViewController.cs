@@ -31,6 +31,13 @@ public class ChangeLanguageDialogViewController : MonoBehaviour
 		Singleton<GameSystem>.Instance.GetUserData().LanguageSetting = languageKey;
 		Singleton<GameSystem>.Instance.SaveUserData();
 
+		// 開いているオプションにも反映
+		TopOptionViewController option = FindObjectOfType<TopOptionViewController>();
+		if ( option != null )
+		{
+			option.UpdateText();
+		}
+
 		Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		m_Dialog.Hide();
 	}

@@ -6,12 +6,9 @@ public class NpcVehicleAnimation : SpriteAnimation
 	public enum STATE
 	{
 		NONE,
-		WAIT,
 		TIP,
 	}
 
-	[SerializeField]
-	private Sprite[] m_WaitSprites = null;
 	[SerializeField]
 	private Sprite[] m_TipSprites = null;
 
@@ -25,9 +22,6 @@ public class NpcVehicleAnimation : SpriteAnimation
 	{
 		switch ( state )
 		{
-			case STATE.WAIT:
-				Play( m_WaitSprites, true );
-				break;
 			case STATE.TIP:
 				Play( m_TipSprites, true );
 				break;

@@ -66,6 +66,7 @@ public class ReviewDialogViewController : MonoBehaviour
 	/// </summary>
 	public void OnClickReviewButton()
 	{
+		Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		// SE再生
 		Singleton<SoundManager>.Instance.PlaySE(SOUNDLIST.SE_1_CLICK_BUTTON, 0.5f);
 
@@ -92,6 +93,7 @@ public class ReviewDialogViewController : MonoBehaviour
 	/// </summary>
 	public void OnClickMailButton()
 	{
+		Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		// SE再生
 		Singleton<SoundManager>.Instance.PlaySE(SOUNDLIST.SE_1_CLICK_BUTTON, 0.5f);
 

@@ -153,9 +153,11 @@ public class GameSystem : Singleton<GameSystem>
 		return MasterData.GameDefines.GetByKey( "KEY_CONTINUE_JEWEL" );
 	}
 
-	// ステージ開始に必要なジュエル
+	// ステージ開始に必要なジュエル (ゲーム開始なのでライフと開始前に使ったジュエルをリセット)
 	public int CalcGameStartByStageId( int stageId )
 	{
+		m_Life = DEFAULT_LIFE;
+		m_UseJewelBeforeGameStart = 0;
 		return MasterData.Stages.Get( stageId ).cost;
 	}
 

@@ -26,7 +26,6 @@ public class AchievementBonusBoxDialogViewController : MonoBehaviour
 		Singleton<GameSystem>.Instance.PushBackKeyCallback(() =>
 		{
 			OnClickOkButton();
-			Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		});
 
 		m_CallbackOkButton = callback;
@@ -56,6 +55,7 @@ public class AchievementBonusBoxDialogViewController : MonoBehaviour
 
 	public void Hide()
 	{
+		Singleton<GameSystem>.Instance.PopBackKeyCallback();
 		m_Dialog.Hide();
 	}
 

@@ -188,6 +188,10 @@ public class MessageDialogViewController : MonoBehaviour
 	/// </summary>
 	public void ShowNotEnoughJewelShopDialog(Action callbackButton1, Action callbackButton2)
 	{
+		Singleton<GameSystem>.Instance.PushBackKeyCallback(() =>
+		{
+			OnClickCloseButton();
+		});
 		Show();
 		//メッセージ
 		m_Message.text = MasterData.TextResources.GetByKey("GO_TO_SHOP_MESSAGE");
