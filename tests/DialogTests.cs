@@ -95,7 +95,7 @@ public class DialogTests : GameTest
 		msg.ShowNotEnoughJewelShopDialog(() => got += "S", () => got += "s");
 		Assert.True(On(msg, "m_ShopButton"));
 		Assert.Equal("Shop", Txt(msg, "m_TextShopButton"));
-		Tap(msg, "OnClickCloseButton");
+		Back();
 		msg.ShowNetworkError(() => got += "N");
 		Assert.Equal("Cannot connect to the network.", Txt(msg, "m_Message"));
 		Assert.True(On(msg, "m_Button1") && !On(msg, "m_ButtonClose"));
@@ -154,18 +154,21 @@ public class DialogTests : GameTest
 	public void Review_CountsViews_ReviewOpensStoreAndSavesDay_MailAndLater()
 	{
 		var review = Dialogs.ReviewDialogViewController;
+		Dialogs.CreditDialog.Show(); // below it
 		review.Show();
 		Assert.Equal("Review", Txt(review, "m_ReviewButtonText"));
 		string url = Printed(() => Tap(review, "OnClickReviewButton"));
 		Assert.Contains("OpenURL " + Game.GetPublicUrl(), url);
 		Assert.False(Shown(review));
-		Assert.Equal(DateTime.Today.Ticks, Reloaded().GetUserData().ReviewedTime);
 		review.Show();
 		Assert.Contains("OpenURL mailto:support@studio.example", Printed(() => Tap(review, "OnClickMailButton")));
 		review.Show();
 		Assert.Equal(3, Game.GetUserData().ShowReviewCount);
 		Back();
 		Assert.False(Shown(review));
+		Back(); // review and mail took their back keys off
+		Assert.False(Shown(Dialogs.CreditDialog));
+		Assert.Equal(DateTime.Today.Ticks, Reloaded().GetUserData().ReviewedTime);
 	}
 
 	[Fact]
@@ -193,7 +196,8 @@ public class DialogTests : GameTest
 		Assert.True(Game.IsTutorial);
 		Tap(opt, "OnClickChangeLanguage");
 		Assert.True(Shown(Dialogs.ChangeLanguageDialog));
-		Tap(Dialogs.ChangeLanguageDialog, "OnClickCloseButton");
+		Tap(Dialogs.ChangeLanguageDialog, "OnClickLanguage", "jp");
+		Assert.Equal("サウンド", Txt(opt, "m_SoundButtonText"));
 		Tap(opt, "OnClickCredit");
 		Assert.True(Shown(Dialogs.CreditDialog));
 		Back();

@@ -142,8 +142,16 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void Job4_Quit_GivesJewelsBackAndRestoresRecords()
+	public void Job4_NextGameHas3Lives_QuitGivesBackThisVisitsJewels_RestoresRecords()
 	{
+		Open(100);
+		Tap(Items[0], "OnClickButton");
+		Tap(Desc, "OnClickBuyButton");
+		m_Shop.OnClickGameStart(); // a game with a heart
+		m_Shop.SetBuyItem();
+		Open(100);
+		m_Shop.OnClickGameStart(); // the next one without
+		Assert.Equal(3, Game.GetLife());
 		Open(100);
 		Game.GetUserRecordData().TotalCountBuyGimic = 4;
 		Game.SaveData();

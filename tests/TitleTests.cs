@@ -68,6 +68,8 @@ public class TitleTests : GameTest
 		Assert.Contains("Facebook: share link " + Url + " \"I scored 500 points!\" \"Can you beat my score?\" " + Game.GetNewRecordImageUrl() + "\n", s);
 		Assert.EndsWith("/" + key, Game.GetNewRecordImageUrl());
 		Assert.False(Part<GameObject>(Singleton<LoadingManager>.Instance, "m_LoadingObject").activeSelf);
+		File.Delete(Path.Combine(DataPath, "ScreenShotNewRecord.png")); // the upload fails: the link is shared alone
+		Assert.Contains("Facebook: share link " + Url + " \"I scored 500 points!\" \"Can you beat my score?\" \n", Printed(v.OnClickFBButton));
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Assert.DoesNotContain("Facebook", Printed(v.OnClickFBButton));
 		Assert.Equal("Cannot connect to the network.", Txt(Dialogs.MessageDialogViewController, "m_Message"));
