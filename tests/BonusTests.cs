@@ -13,7 +13,6 @@ public class BonusTests : GameTest
 	static bool Shown(object d, string f = "m_Dialog") => Part<DialogComponent>(d, f).gameObject.activeSelf;
 	// The ad service's report to the dialog (2 playing, 3 finished, 5 closed, 0 not prepared, 4 failed)
 	static void Ad(object d, int status) => Tap(d, "MovieRewardCallback", new ArrayList { status, "app", "net" });
-	static void Esc() { World.PressKey(KeyCode.Escape); World.RunFrames(1); }
 
 	[Fact]
 	public void LoginBonus_AdAddsAndSavesJewels_CloseCallsBack_WebGLOk()
@@ -37,7 +36,7 @@ public class BonusTests : GameTest
 		Tap(d, "OnClickOkButton");
 		Assert.Equal((true, false), (got == true, Shown(d)));
 		got = null;
-		Esc(); // closed: the back key does nothing more
+		Back(); // closed: the back key does nothing more
 		Assert.Null(got);
 	}
 
@@ -103,7 +102,7 @@ public class BonusTests : GameTest
 		Tap(top, "OnClickBox");
 		Assert.Equal(("Finish the tutorial.", "You got 5 jewels!", true), (Txt(d, "m_DescriptionText"), Txt(d, "m_MessageText"), Shown(d)));
 		Tap(d, "OnClickOkButton");
-		Esc(); // closed: no second reward
+		Back(); // closed: no second reward
 		Assert.Equal((5, "1", false), (Game.GetJewel(), Txt(top, "m_CountText"), Shown(d)));
 		Tap(top, "OnClickBox");
 		Assert.Equal("A new gimic is unlocked!", Txt(d, "m_MessageText"));

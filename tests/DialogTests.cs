@@ -12,12 +12,6 @@ public class DialogTests : GameTest
 	static bool On(object owner, string part) => Part<GameObject>(owner, part).activeSelf;
 	static string Txt(object owner, string part) => Part<Text>(owner, part).text;
 
-	static void Back()
-	{
-		World.PressKey(KeyCode.Escape);
-		World.RunFrames(1);
-	}
-
 	// What the stand-in prints (OpenURL, web view) while act runs.
 	static string Printed(Action act)
 	{

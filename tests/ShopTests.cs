@@ -176,12 +176,10 @@ public class ShopTests : GameTest
 	{
 		Open(100);
 		Tap(Items[0], "OnClickButton");
-		World.PressKey(KeyCode.Escape);
-		World.RunFrames(1);
+		Back();
 		Assert.False(On(Desc, "m_Dialog"));
 		Assert.False(m_Quit);
-		World.PressKey(KeyCode.Escape);
-		World.RunFrames(1);
+		Back();
 		Assert.True(m_Quit);
 	}
 

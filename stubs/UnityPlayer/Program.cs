@@ -117,7 +117,7 @@ static class Program
 		}
 		if ( typeof( UObject ).IsAssignableFrom( type ) )
 		{
-			GameObject root = World.Roots.FirstOrDefault( r => r != null && r.name == target );
+			GameObject root = Root( target );
 			UObject found = ( root != null ? root.GetComponent( type ) : null ) ?? UObject.FindObjectOfType( type );
 			if ( found != null ) return found;
 		}
@@ -139,7 +139,7 @@ static class Program
 			return c != null ? c.gameObject : null;
 		}
 		string[] names = target.Split( '/' );
-		GameObject go = World.Roots.FirstOrDefault( r => r != null && r.name == names[0] );
+		GameObject go = Root( names[0] );
 		for ( int i = 1; go != null && i < names.Length; i++ )
 		{
 			Transform t = go.transform;
@@ -147,6 +147,8 @@ static class Program
 		}
 		return go;
 	}
+
+	static GameObject Root( string name ) { return World.Roots.FirstOrDefault( r => r != null && r.name == name ); }
 
 	static void Call( string target, string name, List<(string text, bool quoted)> args )
 	{

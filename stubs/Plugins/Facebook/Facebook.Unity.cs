@@ -79,7 +79,8 @@ namespace Facebook.Unity
 
 		public static FacebookPlayers Load()
 		{
-			return File.Exists( FilePath ) ? JsonConvert.DeserializeObject<FacebookPlayers>( File.ReadAllText( FilePath ) ) : new FacebookPlayers();
+			string path = FilePath;
+			return File.Exists( path ) ? JsonConvert.DeserializeObject<FacebookPlayers>( File.ReadAllText( path ) ) : new FacebookPlayers();
 		}
 
 		public void Save() { File.WriteAllText( FilePath, JsonConvert.SerializeObject( this ) ); }
