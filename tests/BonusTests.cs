@@ -22,6 +22,7 @@ public class BonusTests : GameTest
 		Assert.Equal(("x2", true, true), (Txt(d, "m_ButtonText"), On(d, "m_CloseButton"), Shown(d)));
 		Tap(d, "OnClickOkButton");
 		Assert.Equal((5, "OK", false, false), (Game.GetJewel(), Txt(d, "m_ButtonText"), On(d, "m_CloseButton"), got.HasValue));
+		Application.internetReachability = NetworkReachability.NotReachable;	// offline after the reward: OK still closes
 		Tap(d, "OnClickOkButton");
 		Assert.Equal((true, false), (got == true, Shown(d)));
 		World.Reset();
@@ -60,10 +61,20 @@ public class BonusTests : GameTest
 		d.Show(j => got = j, () => cancel = true);
 		Tap(d, "OnClickCloseButton");
 		Assert.Equal((-1, true, false), (got, cancel, Shown(d)));
-		d.ShowImmediatelyGetJewel(15, j => got = j);
-		Assert.Equal(("X15", false, false), (Txt(d, "m_GetJewelText"), On(d, "m_BoxesParent"), On(d, "m_CloseButtonParent")));
+		do	// a lucky box, then the ad: the back key takes the shown jewels as OK does
+		{
+			d.Show(j => got = j, null);
+			Tap(d, "OnClickBox1");
+			bonus = Part<int>(d, "m_BonusNum");
+			if (bonus == 100) Tap(d, "OnClickCloseButton");
+		} while (bonus == 100);
 		Tap(d, "OnClickOkButton");
-		Assert.Equal((true, false), (got != -1, Shown(d)));
+		Back();
+		Assert.Equal((10 * bonus / 100, false), (got, Shown(d)));
+		d.ShowImmediatelyGetJewel(25, j => got = j);
+		Assert.Equal(("X25", false, false), (Txt(d, "m_GetJewelText"), On(d, "m_BoxesParent"), On(d, "m_CloseButtonParent")));
+		Tap(d, "OnClickOkButton");
+		Assert.Equal((25, false), (got, Shown(d)));
 	}
 
 	[Fact]

@@ -100,7 +100,7 @@ public class LoginBonusBoxDialogViewController : MonoBehaviour
 	public void OnClickOkButton()
 	{
 		Singleton<SoundManager>.Instance.PlaySE(SOUNDLIST.SE_1_CLICK_BUTTON, 0.5f);
-		if (Application.internetReachability == NetworkReachability.NotReachable)
+		if (!this.m_IsShowAd && Application.internetReachability == NetworkReachability.NotReachable)
 		{
 			this.FailedShowAd();
 		}

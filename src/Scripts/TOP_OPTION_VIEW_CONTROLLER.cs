@@ -170,6 +170,10 @@ public class TopOptionViewController : MonoBehaviour
 
     public void OnClickCloseButton()
     {
+        if(m_State == STATE.HIDE_INIT || m_State == STATE.HIDE_LOOP)
+        {
+            return;
+        }
         Singleton<SoundManager>.Instance.PlaySE(SOUNDLIST.SE_2_CLICK_CLOSE,0.5f);
 
         this.Hide();
@@ -184,12 +188,12 @@ public class TopOptionViewController : MonoBehaviour
         int soundState = Singleton<GameSystem>.Instance.GetUserData().SoundSetting;
         if(soundState == 0)
         {
-            Singleton<TapjoyManager>.Instance.Tracking("option","option-total","sound_off");
+            Singleton<TapjoyManager>.Instance.Tracking("option","option-total","sound_on");
             soundState = 1;
         }
         else
         {
-            Singleton<TapjoyManager>.Instance.Tracking("option","option-total","sound_on");
+            Singleton<TapjoyManager>.Instance.Tracking("option","option-total","sound_off");
             soundState = 0;
         }
 

@@ -224,6 +224,10 @@ public class TopPlayerRecordViewController : MonoBehaviour
 
     public void OnClickCloseButton()
     {
+        if(m_State == STATE.HIDE_INIT || m_State == STATE.HIDE_LOOP)
+        {
+            return;
+        }
         Singleton<SoundManager>.Instance.PlaySE(SOUNDLIST.SE_2_CLICK_CLOSE,0.5f);
 
         this.Hide();

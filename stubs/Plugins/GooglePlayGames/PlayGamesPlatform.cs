@@ -90,11 +90,11 @@ namespace GooglePlayGames
 			callback( m_User.authenticated );
 		}
 
-		// 順位: このサービスで記録を持つのは自分だけなので、記録があれば 1、なければ 0(順位なし)
+		// 順位: このサービスで記録を持つのは自分だけなので、記録があれば 1、なければ自分のスコアなし(null)
 		public void LoadScores( string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection,
 			LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback )
 		{
-			callback( new LeaderboardScoreData { PlayerScore = new Score { rank = m_BestScores.ContainsKey( leaderboardId ) ? 1 : 0 } } );
+			callback( new LeaderboardScoreData { PlayerScore = m_BestScores.ContainsKey( leaderboardId ) ? new Score { rank = 1 } : null } );
 		}
 
 		public void ReportProgress( string achievementID, double progress, Action<bool> callback )

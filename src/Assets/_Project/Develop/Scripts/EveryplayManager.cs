@@ -23,7 +23,7 @@ public class EveryplayManager : Singleton<EveryplayManager>  {
 		Everyplay.RecordingStopped += RecordingStopped;
 	}
 
-	void Destroy () {
+	void OnDestroy () {
 		// 登録解除
 		Everyplay.RecordingStarted -= RecordingStarted;
 		Everyplay.RecordingStopped -= RecordingStopped;

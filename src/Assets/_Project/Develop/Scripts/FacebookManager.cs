@@ -121,6 +121,7 @@ public class FacebookManager : Singleton<FacebookManager> {
 	                successCallBack.Invoke();
 				} else {
 	                Debug.Log("FB is not logged in");
+	                failedCallback.Invoke();
 	            }
         });
     }
@@ -177,8 +178,9 @@ public class FacebookManager : Singleton<FacebookManager> {
 		yield return www;
 		
 		if(www.error == null) {
-			Rect rt = new Rect(0, 0, www.texture.width, www.texture.height);
-			Sprite sprite = Sprite.Create(www.texture, rt, new Vector2(0.5f, 0.5f), 100);
+			Texture2D texture = www.texture;
+			Rect rt = new Rect(0, 0, texture.width, texture.height);
+			Sprite sprite = Sprite.Create(texture, rt, new Vector2(0.5f, 0.5f), 100);
 			image.sprite = sprite;
 			sprite = null;
 		}
@@ -214,6 +216,9 @@ public class FacebookManager : Singleton<FacebookManager> {
 			}
 		} else {
 			Debug.Log(result.Error);
+			if (m_CallbackGetScore != null) {
+				m_CallbackGetScore(null);
+			}
 		}
 	}
 	

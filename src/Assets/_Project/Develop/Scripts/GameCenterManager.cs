@@ -89,7 +89,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 			LeaderboardTimeSpan.AllTime,
 			(data) =>
 		{
-			int rank = data.PlayerScore.rank;
+			int rank = data.PlayerScore != null ? data.PlayerScore.rank : 0;
 
 			if (m_CallbackLoadScore != null) {
 				m_CallbackLoadScore(rank);

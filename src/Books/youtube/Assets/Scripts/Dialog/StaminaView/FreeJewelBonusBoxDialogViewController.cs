@@ -85,6 +85,11 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
         // バックキー
         Singleton<GameSystem>.Instance.PushBackKeyCallback( () =>
         {
+            if ( m_IsShowAd )
+            {
+                OnClickOkButton();
+                return;
+            }
             OnClickCloseButton();
         } );
 
@@ -119,6 +124,7 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
         m_GetJewelParent.SetActive( false );
         m_OkButtonParent.SetActive( false );
         m_TitleText.gameObject.SetActive( true );
+        m_CloseButtonParent.SetActive( true );
 
         m_EffectParent.SetActive( false );
         m_LineObject.SetActive( true );
@@ -142,6 +148,7 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
         m_IsShowAd = true;
         ChangeState( STATE.SHOWED_AD );
         m_CallbackHide = callbackHide;
+        m_BonusNum = jewel * 100 / MasterData.GameDefines.GetByKey( "KEY_TIME_BONUS_GET_JEWEL" );
         m_EffectParent.gameObject.SetActive( true );
         m_VideoImageObject.SetActive( false );
 
