@@ -4,15 +4,14 @@ using UnityEngine;
 
 public class AdfurikunMovieRewardUtility
 {
-	// 三つの書き方: 同じ状態は同じ値
 	public enum ADF_MovieStatus
 	{
-		NotPrepared = 0, NOT_PREPARED = 0, PREPARE_FAIL = 0,
-		PrepareOk = 1, PREPARED = 1, PREPARE_FINISH = 1,
-		Playing = 2, SHOW_START = 2, START = 2,
-		FinishedPlaying = 3, SHOW_FINISH = 3, FINISH = 3,
-		PlayingError = 4, SHOW_FAILED = 4, FAIL = 4,
-		Closed = 5, CLOSE = 5,
+		NOT_PREPARED,
+		PREPARED,
+		SHOW_START,
+		SHOW_FINISH,
+		SHOW_FAILED,
+		CLOSE,
 	}
 
 	const string APP_ID = "adfurikun";
@@ -32,13 +31,13 @@ public class AdfurikunMovieRewardUtility
 	{
 		if( Application.internetReachability == NetworkReachability.NotReachable )
 		{
-			Send( ADF_MovieStatus.NotPrepared );
+			Send( ADF_MovieStatus.NOT_PREPARED );
 			return;
 		}
 		Debug.Log( "Adfurikun: movie reward shown" );
-		Send( ADF_MovieStatus.Playing );
-		Send( ADF_MovieStatus.FinishedPlaying );
-		Send( ADF_MovieStatus.Closed );
+		Send( ADF_MovieStatus.SHOW_START );
+		Send( ADF_MovieStatus.SHOW_FINISH );
+		Send( ADF_MovieStatus.CLOSE );
 	}
 
 	void Send( ADF_MovieStatus status )

@@ -340,7 +340,7 @@ public class ContinueDialogViewController : MonoBehaviour
 
 		switch ( status )
 		{
-		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_FAIL:
+		case AdfurikunMovieRewardUtility.ADF_MovieStatus.NOT_PREPARED:
 			//エラー処理
 
 			//失敗
@@ -350,13 +350,13 @@ public class ContinueDialogViewController : MonoBehaviour
 			Debug.Log( "" + appID + ":準備が未完了" );
 			break;
 			
-		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARE_FINISH:
+		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARED:
 			//エラーではないので、ログに表示させる程度にしておく
 			//メッセージではない
 			Debug.Log( "" + appID + ":準備完了(" + reward + ")" );
 			break;
 			
-		case AdfurikunMovieRewardUtility.ADF_MovieStatus.START:
+		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_START:
 			//BGMを停止する
 			Singleton<SoundManager>.Instance.StopBGM();
 
@@ -364,12 +364,12 @@ public class ContinueDialogViewController : MonoBehaviour
 			Debug.Log( "" + appID + ":再生開始" );
 			break;
 			
-		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FINISH:
+		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FINISH:
 			//ログ流し
 			Debug.Log( "" + appID + ":再生完了" );
 			break;
 			
-		case AdfurikunMovieRewardUtility.ADF_MovieStatus.FAIL:
+		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FAILED:
 			//失敗
 			FailedShowAd();
 

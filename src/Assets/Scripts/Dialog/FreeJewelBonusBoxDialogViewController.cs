@@ -437,30 +437,30 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
 
         switch (status)
         {
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.NotPrepared:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.NOT_PREPARED:
                 FailedShowAd();
                 Debug.Log(message + ":準備が未完了");
                 break;
 
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.PrepareOk:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARED:
                 Debug.Log(message + ":準備完了(" + adNetworkKey + ")");
                 break;
 
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.Playing:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_START:
                 Singleton<SoundManager>.Instance.StopBGM();
 
                 Debug.Log(message + ":再生開始");
                 break;
 
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.FinishedPlaying:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FINISH:
                 Debug.Log(message + ":再生完了");
                 break;
 
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.PlayingError:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FAILED:
                 Debug.Log(message + ":再生失敗");
                 break;
 
-            case AdfurikunMovieRewardUtility.ADF_MovieStatus.Closed:
+            case AdfurikunMovieRewardUtility.ADF_MovieStatus.CLOSE:
                 SuccessShowAd();
                 Debug.Log(message + ":閉じる");
                 break;
