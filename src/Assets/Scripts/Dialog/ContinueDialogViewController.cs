@@ -336,7 +336,7 @@ public class ContinueDialogViewController : MonoBehaviour
 	{
 		AdfurikunMovieRewardUtility.ADF_MovieStatus	status		= (AdfurikunMovieRewardUtility.ADF_MovieStatus)arr[ 0 ];
 		string										appID		= arr[ 1 ] as string;
-		string										reward		= arr[ 2 ] as string;
+		string										adNetworkKey	= arr[ 2 ] as string;
 
 		switch ( status )
 		{
@@ -353,7 +353,7 @@ public class ContinueDialogViewController : MonoBehaviour
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARED:
 			//エラーではないので、ログに表示させる程度にしておく
 			//メッセージではない
-			Debug.Log( "" + appID + ":準備完了(" + reward + ")" );
+			Debug.Log( "" + appID + ":準備完了(" + adNetworkKey + ")" );
 			break;
 			
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_START:

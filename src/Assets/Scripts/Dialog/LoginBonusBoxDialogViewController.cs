@@ -154,63 +154,31 @@ public class LoginBonusBoxDialogViewController : MonoBehaviour
 
 	private void MovieRewardCallback(ArrayList arr)
 	{
-		AdfurikunMovieRewardUtility.ADF_MovieStatus aDF_MovieStatus = (AdfurikunMovieRewardUtility.ADF_MovieStatus)((int)arr[0]);
-		string text = arr[1] as string;
-		string text2 = arr[2] as string;
-		switch (aDF_MovieStatus)
+		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)((int)arr[0]);
+		string message = arr[1] as string;
+		string adNetworkKey = arr[2] as string;
+		switch (status)
 		{
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.NOT_PREPARED:
 			this.FailedShowAd();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":準備が未完了"
-			}));
+			Debug.Log(message + ":準備が未完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARED:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":準備完了(",
-				text2,
-				")"
-			}));
+			Debug.Log(message + ":準備完了(" + adNetworkKey + ")");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_START:
 			Singleton<SoundManager>.Instance.StopBGM();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生開始"
-			}));
+			Debug.Log(message + ":再生開始");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FINISH:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生完了"
-			}));
+			Debug.Log(message + ":再生完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FAILED:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生失敗"
-			}));
+			Debug.Log(message + ":再生失敗");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.CLOSE:
 			this.SuccessShowAd();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":閉じる"
-			}));
+			Debug.Log(message + ":閉じる");
 			break;
 		}
 	}

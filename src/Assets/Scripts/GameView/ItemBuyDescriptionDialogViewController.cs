@@ -56,21 +56,17 @@ public class ItemBuyDescriptionDialogViewController : MonoBehaviour
 		this.m_Price = price;
 		this.m_CallbackBuyButton = callbackBuyButton;
 		this.m_CallbackShowAdButton = callbackShowAdButton;
-		string key = string.Format("GIMIC_NAME_ID_{0}", gimicId);
-		string byKey = TextResources.GetByKey(key);
-		string key2 = string.Format("GIMIC_DESCRIPTION_ID_{0}", gimicId);
-		string byKey2 = TextResources.GetByKey(key2);
-		this.m_ItemName.text = byKey;
+		this.m_ItemName.text = TextResources.GetByKey(string.Format("GIMIC_NAME_ID_{0}", gimicId));
 		this.m_ItemName.font = Singleton<ResourceManager>.Instance.GetFont();
-		this.m_ItemDescription.text = byKey2;
+		this.m_ItemDescription.text = TextResources.GetByKey(string.Format("GIMIC_DESCRIPTION_ID_{0}", gimicId));
 		this.m_ItemDescription.font = Singleton<ResourceManager>.Instance.GetFont();
 		this.m_OwnJewelCount.text = Singleton<GameSystem>.Instance.GetJewel().ToString();
 		this.m_ItemCost.text = price.ToString();
 		this.m_ItemImage.sprite = Singleton<ResourceManager>.Instance.GetGimicIconSprite(gimicId);
 		this.m_Dialog.Show(null);
-		bool flag = Singleton<GameSystem>.Instance.IsEnoughJewel(this.m_Price);
-		this.m_BuyButtonObject.SetActive(flag);
-		this.m_ShowAdButtonObject.SetActive(!flag);
+		bool isEnoughJewel = Singleton<GameSystem>.Instance.IsEnoughJewel(this.m_Price);
+		this.m_BuyButtonObject.SetActive(isEnoughJewel);
+		this.m_ShowAdButtonObject.SetActive(!isEnoughJewel);
 		this.m_ShowAdButtonText.text = TextResources.GetByKey("GAME_SHOW_AD_DIALOG_BUTTON");
 		this.m_ShowAdButtonText.font = Singleton<ResourceManager>.Instance.GetFont();
 	}
@@ -122,8 +118,7 @@ public class ItemBuyDescriptionDialogViewController : MonoBehaviour
 	{
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		Singleton<SoundManager>.Instance.PlayBGM();
-		string name = Gimics.Get(this.m_GimicId).name;
-		Singleton<TapjoyManager>.Instance.Tracking("bonus", "bonus-zero_jewel_ad", "item_set", name, 0L);
+		Singleton<TapjoyManager>.Instance.Tracking("bonus", "bonus-zero_jewel_ad", "item_set", Gimics.Get(this.m_GimicId).name, 0L);
 		this.Hide();
 		if (this.m_CallbackShowAdButton != null)
 		{
@@ -142,63 +137,31 @@ public class ItemBuyDescriptionDialogViewController : MonoBehaviour
 
 	private void MovieRewardCallback(ArrayList arr)
 	{
-		AdfurikunMovieRewardUtility.ADF_MovieStatus aDF_MovieStatus = (AdfurikunMovieRewardUtility.ADF_MovieStatus)((int)arr[0]);
-		string text = arr[1] as string;
-		string text2 = arr[2] as string;
-		switch (aDF_MovieStatus)
+		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)((int)arr[0]);
+		string message = arr[1] as string;
+		string adNetworkKey = arr[2] as string;
+		switch (status)
 		{
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.NOT_PREPARED:
 			this.FailedShowAd();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":準備が未完了"
-			}));
+			Debug.Log(message + ":準備が未完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.PREPARED:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":準備完了(",
-				text2,
-				")"
-			}));
+			Debug.Log(message + ":準備完了(" + adNetworkKey + ")");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_START:
 			Singleton<SoundManager>.Instance.StopBGM();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生開始"
-			}));
+			Debug.Log(message + ":再生開始");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FINISH:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生完了"
-			}));
+			Debug.Log(message + ":再生完了");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.SHOW_FAILED:
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":再生失敗"
-			}));
+			Debug.Log(message + ":再生失敗");
 			break;
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.CLOSE:
 			this.SuccessShowAd();
-			Debug.Log(string.Concat(new object[]
-			{
-				string.Empty,
-				text,
-				":閉じる"
-			}));
+			Debug.Log(message + ":閉じる");
 			break;
 		}
 	}

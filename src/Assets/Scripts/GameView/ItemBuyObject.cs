@@ -142,7 +142,7 @@ public class ItemBuyObject : MonoBehaviour
 		Singleton<DialogManager>.Instance.ItemBuyDescriptionDialog.Show(this.m_GimicId, this.m_Cost, delegate
 		{
 			string text = string.Format("buy-{0}", MasterData.Gimics.Get(this.m_GimicId).name);
-			Singleton<TapjoyManager>.Instance.Tracking("buy", text, (long)this.m_Cost);
+			Singleton<TapjoyManager>.Instance.Tracking("buy", text, this.m_Cost);
 			Singleton<TapjoyManager>.Instance.Tracking("buy", "buy-total", text, null, text, this.m_Cost, "total", this.m_Cost, null, 0L);
 			this.m_IsBuy = true;
 			this.m_IsGetAd = false;
