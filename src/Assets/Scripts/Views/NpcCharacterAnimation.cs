@@ -25,12 +25,6 @@ public class NpcCharacterAnimation : SpriteAnimation
 		ChangeState( STATE.NONE );
 	}
 
-	// 番号で状態変更 (2:歩き 6:TIPのポーズ)
-	public void ChangeState( int state )
-	{
-		ChangeState( (STATE)state );
-	}
-
 	public void ChangeState( STATE state )
 	{
 		switch ( state )

@@ -63,7 +63,7 @@ public class TopNpcObject : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         switch(m_State)
         {
         case STATE.WALK_INIT:
-            m_SpriteAnimation.ChangeState(2);
+            m_SpriteAnimation.ChangeState(NpcCharacterAnimation.STATE.WALK);
             ChangeState( STATE.WALK_LOOP );
             break;
         case STATE.WALK_LOOP:
@@ -76,7 +76,7 @@ public class TopNpcObject : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             break;
         case STATE.STAY_INIT:
             m_Time = 0f;
-             m_SpriteAnimation.ChangeState(6);
+             m_SpriteAnimation.ChangeState(NpcCharacterAnimation.STATE.TIP);
             ChangeState( STATE.STAY_LOOP );
             break;
         case STATE.STAY_LOOP:
@@ -88,7 +88,7 @@ public class TopNpcObject : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             break;
         case STATE.PRESS_STAY_INIT:
             m_Time = 0f;
-            m_SpriteAnimation.ChangeState(6);
+            m_SpriteAnimation.ChangeState(NpcCharacterAnimation.STATE.TIP);
             string description = string.Format("NPC_DESCRIPTION_ID_{0}",m_NpcId);
             string text = MasterData.TextResources.GetByKey(description);
             Singleton<ViewControllerManager>.Instance.TopBackGroundViewController.ShowDescription(text);
