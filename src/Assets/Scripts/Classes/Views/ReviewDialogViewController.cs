@@ -39,9 +39,6 @@ public class ReviewDialogViewController : MonoBehaviour
 		m_LaterButtonText.font = Singleton<ResourceManager>.Instance.GetFont();
 	}
 
-	/// <summary>
-	/// Inspected
-	/// </summary>
 	public void Show()
 	{
 		Singleton<GameSystem>.Instance.PushBackKeyCallback(() =>
@@ -61,9 +58,6 @@ public class ReviewDialogViewController : MonoBehaviour
 		return WWW.EscapeURL(url).Replace("+", "%20");
 	}
 
-	/// <summary>
-	/// Inspected
-	/// </summary>
 	public void OnClickReviewButton()
 	{
 		Singleton<GameSystem>.Instance.PopBackKeyCallback();
@@ -88,9 +82,6 @@ public class ReviewDialogViewController : MonoBehaviour
 		Singleton<TapjoyManager>.Instance.Tracking("review", "review-total", stage, "confirm", 0);
 	}
 
-	/// <summary>
-	/// Inspected
-	/// </summary>
 	public void OnClickMailButton()
 	{
 		Singleton<GameSystem>.Instance.PopBackKeyCallback();
@@ -110,9 +101,6 @@ public class ReviewDialogViewController : MonoBehaviour
 		Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
 	}
 
-	/// <summary>
-	/// Inspected
-	/// </summary>
 	public void OnClickAfterButton()
 	{
 		Singleton<GameSystem>.Instance.PopBackKeyCallback();

@@ -283,11 +283,10 @@ public class FacebookManager : Singleton<FacebookManager> {
 	{
 		// シェアで表示するメッセージを生成
 		string shareMessage = MasterData.TextResources.GetByKey("TOP_SHARE_MESSAGE");
-        string sText = shareMessage;
         
         List<string> idArray = new List<string>();
 		idArray.Add(id);
-		FB.AppRequest(sText, idArray, null, null, default(int?), null, null, delegate (IAppRequestResult result) {
+		FB.AppRequest(shareMessage, idArray, null, null, null, null, null, delegate (IAppRequestResult result) {
         	return;
     	});
 	}
@@ -299,11 +298,10 @@ public class FacebookManager : Singleton<FacebookManager> {
 	{
 		// シェアで表示するメッセージを生成
 		string shareMessage = MasterData.TextResources.GetByKey("TOP_SHARE_MESSAGE");
-        string sText = shareMessage;
         
         List<object> idArray = new List<object>();
 		idArray.Add("app_non_users");
-		FB.AppRequest(sText, null, idArray, null, 50, null, null, delegate (IAppRequestResult result) {
+		FB.AppRequest(shareMessage, null, idArray, null, 50, null, null, delegate (IAppRequestResult result) {
         	return;
     	});
 	}
