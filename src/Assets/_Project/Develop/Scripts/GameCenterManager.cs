@@ -44,7 +44,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 			return;
 		}
 
-		// GPDSの初期化
+		// GPGSの初期化
 		GooglePlayGames.PlayGamesPlatform.Activate();
 		
 		// 認証済みユーザーの場合はログインを実行する
@@ -58,7 +58,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 			return;
 		}
 
-		// GPDSの初期化
+		// GPGSの初期化
 		GooglePlayGames.PlayGamesPlatform.Activate();
 		
 		// 認証済みユーザーの場合はログインを実行する
@@ -98,7 +98,7 @@ public class GameCenterManager : Singleton<GameCenterManager> {
 	}
 
 	/// <summary>
-	/// Gpdsログイン終了.
+	/// Gpgsログイン終了.
 	/// </summary>
 	private void CallbackAuthentication(bool isSuccess)
 	{
