@@ -189,7 +189,7 @@ public class FreeJewelBonusBoxDialogViewController : MonoBehaviour
 
         m_VideoImageObject.SetActive( true );
 
-        float jewel = (float)m_BonusNum / 100f;
+        float jewel = m_BonusNum / 100f;
 
         m_OkButtonText.text = string.Format( "X{0}", jewel );
         for ( int i = 0; i < m_BoxButtons.Length; i++ )

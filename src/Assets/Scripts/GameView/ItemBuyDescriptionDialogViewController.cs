@@ -137,7 +137,7 @@ public class ItemBuyDescriptionDialogViewController : MonoBehaviour
 
 	private void MovieRewardCallback(ArrayList arr)
 	{
-		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)((int)arr[0]);
+		AdfurikunMovieRewardUtility.ADF_MovieStatus status = (AdfurikunMovieRewardUtility.ADF_MovieStatus)(int)arr[0];
 		string message = arr[1] as string;
 		string adNetworkKey = arr[2] as string;
 		switch (status)
